@@ -621,7 +621,7 @@ namespace Common
            string EntityFile = resFile.Replace("/", "\\");
            string target = target0.Replace("/", "\\");
            if (target.Length < 5) return "0";
-           string fatherPath = Path.GetDirectoryName(EntityFile);
+           string fatherPath = Path.GetDirectoryName(EntityFile).Replace("/", "\\");
 
            if (fatherPath.LastIndexOf("\\") <= 0) return "1";
            fatherPath = fatherPath.Substring(0, fatherPath.LastIndexOf("\\"));
