@@ -13,7 +13,7 @@ namespace Common.Example
         /// <param name="args">文件夹</param>
         static void Main(string[] args)
         {
-            string folder = args.Length > 0 ? args[0] : ".";
+            string folder = Path.GetFullPath(args.Length > 0 ? args[0] : ".");
             string config = folder + "\\config.xml";
             XMLHelper.CreateXmlDocument(config, "config", "1.0", "utf-8", null);
             XMLHelper.CreateOrUpdateXmlNodeByXPath(config, "/config", "name", "Common example");
