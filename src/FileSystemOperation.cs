@@ -26,10 +26,14 @@ namespace Common
                 string file2 = destFile;
                 if (destFile == "")
                 {
-                    int idx = sourceFile.LastIndexOf("\\");
+                    int idx = sourceFile.Replace("/", "\\").LastIndexOf("\\");
                     if (idx > 0)
                     {
                         file2 = sourceFile.Substring(idx + 1);
+                    }
+                    else
+                    {
+                        file2 = sourceFile;
                     }
                 }
                 if (!Directory.Exists(aimPath))
@@ -40,6 +44,7 @@ namespace Common
                 if (fi.Exists)
                 {
                     string destPath = (aimPath + "\\" + file2).Replace("\\\\", "\\");
+                    if (aimPath.StartsWith("\\\\")) destPath = "\\" + destPath;
                     fi.CopyTo(destPath, true);
                 }
             }
@@ -169,8 +174,10 @@ namespace Common
         /// <param name="enCoding">编码格式</param>
         public static void WriteFile(string fileName, string fileTxt, string enCoding = "GB2312")
         {
+            bool isShare = fileName.StartsWith("\\\\");
             fileName = fileName.Replace("\\\\", "\\");
             fileName = fileName.Replace("\\\\", "\\");
+            if (isShare) fileName = "\\" + fileName;
             FileInfo fileInfo = new FileInfo(fileName);
             string dir = fileInfo.DirectoryName;
             try
@@ -405,6 +412,7 @@ namespace Common
                 if (pic == null) return mySize;
                 mySize.Width = pic.Size.Width;
                 mySize.Height = pic.Size.Height;
+                pic.Dispose();
             }
             return mySize;
         }
@@ -418,6 +426,7 @@ namespace Common
                 if (pic == null) return mySize;
                 FileInfo fi = new FileInfo(picName);
                 mySize = "W" + pic.Size.Width + "H" + pic.Size.Height + "S" + fi.Length.ToString();
+                pic.Dispose();
             }
             return mySize;
         }
@@ -490,7 +499,10 @@ namespace Common
             try
             {
                 ms = new MemoryStream(byData);
-                return new Bitmap(new Bitmap(sm));
+                using (Bitmap bitmap = new Bitmap(sm))
+                {
+                    return new Bitmap(bitmap);
+                }
             }
             catch (ArgumentNullException ANEex)
             {
@@ -568,7 +580,13 @@ namespace Common
                 {
                     if (pro.ProcessName.ToUpper().IndexOf(TagAppName) >= 0)
                     {
-                        pro.Kill();
+                        try
+                        {
+                            pro.Kill();
+                        }
+                        catch (Exception)
+                        {
+                        }
                     }
                 }
             }
@@ -602,8 +620,10 @@ namespace Common
        public static string GetRelsFile(string sourceFile0)
         {
             string sourceFile = sourceFile0.Replace("/", "\\");
+            bool isShare = sourceFile.StartsWith("\\\\");
             sourceFile = sourceFile.Replace("\\\\", "\\");
             sourceFile = sourceFile.Replace("\\\\", "\\");
+            if (isShare) sourceFile = "\\" + sourceFile;
             string fName = Path.GetDirectoryName(sourceFile);
             string fileName = Path.GetFileName(sourceFile);
             string relsFile = fName + "\\_rels\\" + fileName + ".rels";
@@ -650,17 +670,19 @@ namespace Common
         /// <returns></returns>
         public int DownloadFile(string URL, string filename, ProgressBar prog)
         {
+            System.IO.Stream st = null;
+            System.IO.Stream so = null;
             try
             {
                 System.Net.HttpWebRequest Myrq = (System.Net.HttpWebRequest)System.Net.HttpWebRequest.Create(URL);
                 System.Net.HttpWebResponse myrp = (System.Net.HttpWebResponse)Myrq.GetResponse();
                 long totalBytes = myrp.ContentLength;
-                if (prog != null)
+                if (prog != null && totalBytes >= 0)
                 {
                     prog.Maximum = (int)totalBytes;
                 }
-                System.IO.Stream st = myrp.GetResponseStream();
-                System.IO.Stream so = new System.IO.FileStream(filename, System.IO.FileMode.Create);
+                st = myrp.GetResponseStream();
+                so = new System.IO.FileStream(filename, System.IO.FileMode.Create);
                 long totalDownloadedByte = 0;
                 byte[] by = new byte[1024];
                 int osize = st.Read(by, 0, (int)by.Length);
@@ -669,7 +691,7 @@ namespace Common
                     totalDownloadedByte = osize + totalDownloadedByte;
                     System.Windows.Forms.Application.DoEvents();
                     so.Write(by, 0, osize);
-                    if (prog != null)
+                    if (prog != null && totalBytes >= 0)
                     {
                         prog.Value = (int)totalDownloadedByte;
                     }
@@ -682,6 +704,11 @@ namespace Common
             catch (System.Exception ex)
             {
                 return 0;
+            }
+            finally
+            {
+                if (so != null) so.Close();
+                if (st != null) st.Close();
             }
             return 1;
         }
@@ -712,15 +739,15 @@ namespace Common
             int i;
             int.TryParse(fs.Length.ToString(), out i);
             byte[] ss = r.ReadBytes(i);
-            if (IsUTF8Bytes(ss) || (ss[0] == 0xEF && ss[1] == 0xBB && ss[2] == 0xBF))
+            if (IsUTF8Bytes(ss) || (ss.Length > 2 && ss[0] == 0xEF && ss[1] == 0xBB && ss[2] == 0xBF))
             {
                 reVal = Encoding.UTF8;
             }
-            else if (ss[0] == 0xFE && ss[1] == 0xFF && ss[2] == 0x00)
+            else if (ss.Length > 2 && ss[0] == 0xFE && ss[1] == 0xFF && ss[2] == 0x00)
             {
                 reVal = Encoding.BigEndianUnicode;
             }
-            else if (ss[0] == 0xFF && ss[1] == 0xFE && ss[2] == 0x41)
+            else if (ss.Length > 2 && ss[0] == 0xFF && ss[1] == 0xFE && ss[2] == 0x41)
             {
                 reVal = Encoding.Unicode;
             }
@@ -769,7 +796,7 @@ namespace Common
             }
             if (charByteCounter > 1)
             {
-                throw new Exception("非预期的byte格式");
+                return false;
             }
             return true;
         }

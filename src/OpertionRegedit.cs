@@ -23,6 +23,7 @@ namespace Common
 
                 RegistryKey ADKey = MainKey.OpenSubKey(subKey);
                 valueStr = ADKey.GetValue(keyName, "none").ToString();
+                ADKey.Close();
 
                 MainKey.Close();
             }
@@ -65,6 +66,7 @@ namespace Common
                 RegistryKey MainKey = GetMainKey(mainKey);
                 RegistryKey ADKey = MainKey.CreateSubKey(subKey);
                 ADKey.SetValue(keyName, value, RegistryValueKind.String);
+                ADKey.Close();
                 MainKey.Close();
             }
             catch (Exception ex)

@@ -18,7 +18,11 @@ namespace Common
             p.StartInfo.RedirectStandardOutput = true;
             p.StartInfo.RedirectStandardError = true;
             p.StartInfo.CreateNoWindow = true;
+            p.EnableRaisingEvents = true;
+            p.Exited += delegate { p.Close(); };
             p.Start();
+            p.BeginOutputReadLine();
+            p.BeginErrorReadLine();
             p.StandardInput.WriteLine(cmdStr);
             p.StandardInput.WriteLine("exit");
         }

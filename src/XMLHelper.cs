@@ -373,7 +373,7 @@ namespace Common
             if (fatherNode == null) return "NULL_N";
             if (fatherNode.NodeType != XmlNodeType.Element) return "NULL_Father";
             
-            XmlNode son = GetSonNodeByXpath(fatherNode, xPath, nameShort, nameSpace, nameShort2, nameSpace2, nameShort3, nameSpace3, nameShort4, nameSpace4);
+            XmlNode son = GetSonNodeByXpath(fatherNode, xPath.Trim(), nameShort, nameSpace, nameShort2, nameSpace2, nameShort3, nameSpace3, nameShort4, nameSpace4);
 
             // The result starts as a marker and is refined: a blank path yields the father's inner
             // markup, and a path holding "@" after its first character yields "NULL_A" when
@@ -387,10 +387,7 @@ namespace Common
             // path falls back to "NULL_N" on a miss.
             if (xPath.IndexOf("@") > 0) result = "NULL_A";
 
-            // When the selection succeeds, the branches below overwrite the blank-path markup,
-            // since an empty path returns the father node itself and its InnerText replaces the
-            // InnerXml set above.
-            if (son == null) return result;
+            if (son == null || xPath.Trim() == "") return result;
             if (son.NodeType == XmlNodeType.Attribute)
             {
                 result = son.Value;
@@ -572,10 +569,9 @@ namespace Common
         /// <returns></returns>
         public static XmlElement GetElementById(XmlDocument xmlDocument,string id)
         {
-            // Only direct children of the root element are searched, and the cast assumes every
-            // child is an element; a comment or text node among them throws an
-            // InvalidCastException.
-            foreach (XmlElement element in xmlDocument.DocumentElement.ChildNodes)
+            // Only the element children of the root element are searched; comments and text
+            // among them are skipped.
+            foreach (XmlElement element in xmlDocument.DocumentElement.SelectNodes("*"))
             {
                 // The attribute name "Id" is matched case-sensitively, so "id" or "ID" attributes
                 // are not found.

@@ -84,6 +84,10 @@ namespace Common.Tests
             Assert.Equal("中", FileSystemOperation.ReadSingleFile(bom));
             Assert.Equal(new[] { "中", "b" }, FileSystemOperation.ReadMultiFileToList(plain));
             Assert.Equal("中|b|", FileSystemOperation.ReadMultiFileToStr(bom, "GB2312", "|"));
+            File.WriteAllBytes(dir + "\\one.txt", new byte[] { 0xFF });
+            FileSystemOperation.WriteFile(dir + "\\gb.txt", "岑");
+            Assert.Single(FileSystemOperation.ReadMultiFileToList(dir + "\\one.txt"));
+            Assert.Equal(Encoding.Default, FileSystemOperation.GetFileType(dir + "\\gb.txt"));
             Assert.Equal("", FileSystemOperation.ReadSingleFile(dir + "\\missing.txt"));
             Assert.Empty(FileSystemOperation.ReadMultiFileToList(dir + "\\missing.txt"));
             Assert.Equal("", FileSystemOperation.ReadMultiFileToStr(dir + "\\missing.txt"));
@@ -199,16 +203,22 @@ namespace Common.Tests
                 listener.Start();
                 Task.Run(() =>
                 {
-                    HttpListenerContext context = listener.GetContext();
-                    context.Response.ContentLength64 = body.Length;
-                    context.Response.OutputStream.Write(body, 0, body.Length);
-                    context.Response.Close();
+                    for (int n = 0; n < 2; n++)
+                    {
+                        HttpListenerContext context = listener.GetContext();
+                        if (n == 0) context.Response.ContentLength64 = body.Length;
+                        else context.Response.SendChunked = true;
+                        context.Response.OutputStream.Write(body, 0, body.Length);
+                        context.Response.Close();
+                    }
                 });
                 ProgressBar bar = new ProgressBar();
                 Assert.Equal(1, fso.DownloadFile(url + "file.bin", dir + "\\file.bin", bar));
                 Assert.Equal(body, File.ReadAllBytes(dir + "\\file.bin"));
                 Assert.Equal(bar.Maximum, bar.Value);
                 Assert.Equal(body.Length, bar.Maximum);
+                Assert.Equal(1, fso.DownloadFile(url + "chunked.bin", dir + "\\chunked.bin", new ProgressBar()));
+                Assert.Equal(body, File.ReadAllBytes(dir + "\\chunked.bin"));
             }
             Assert.Equal(0, fso.DownloadFile("http://127.0.0.1:" + FreePort() + "/", dir + "\\none.bin", null));
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Xunit;
 
@@ -36,8 +37,12 @@ namespace Common.Tests
             Directory.CreateDirectory(dir);
             string file = dir + "\\out.txt";
             new Other().DosCommand("echo x > " + file);
-            for (int i = 0; i < 100 && !File.Exists(file); i++) Thread.Sleep(100);
+            File.WriteAllText(dir + "\\big.txt", string.Concat(Enumerable.Repeat("x\n", 100000)));
+            string after = dir + "\\after.txt";
+            new Other().DosCommand("sort < " + dir + "\\big.txt && echo x > " + after);
+            for (int i = 0; i < 100 && !(File.Exists(file) && File.Exists(after)); i++) Thread.Sleep(100);
             Assert.True(File.Exists(file));
+            Assert.True(File.Exists(after));
         }
 
         [Fact]

@@ -54,6 +54,7 @@ namespace Common.Tests
         public void GetElementByIdFindsTheIdOrThrows()
         {
             XmlDocument doc = XMLHelper.GetRootNodeByFile(file).OwnerDocument;
+            doc.DocumentElement.InsertBefore(doc.CreateComment("skipped"), doc.DocumentElement.LastChild);
             Assert.Equal("OrderItemList", XMLHelper.GetElementById(doc, "7").Name);
             Assert.Throws<ArgumentException>(() => XMLHelper.GetElementById(doc, "8"));
         }
