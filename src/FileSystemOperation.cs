@@ -698,8 +698,6 @@ namespace Common
 
                     osize = st.Read(by, 0, (int)by.Length);
                 }
-                so.Close();
-                st.Close();
             }
             catch (System.Exception ex)
             {

@@ -381,13 +381,13 @@ namespace Common
             String result = "NULL_N";
             if (xPath.Trim() == "")
             {
-                result = GetXmlStringByNode(fatherNode);
+                return GetXmlStringByNode(fatherNode);
             }
             // IndexOf > 0 means an "@" in the first position is not counted, so a bare "@name"
             // path falls back to "NULL_N" on a miss.
             if (xPath.IndexOf("@") > 0) result = "NULL_A";
 
-            if (son == null || xPath.Trim() == "") return result;
+            if (son == null) return result;
             if (son.NodeType == XmlNodeType.Attribute)
             {
                 result = son.Value;
