@@ -23,17 +23,17 @@ namespace Common
 
             try
             {
-                string file2 = destFile;
+                string destName = destFile;
                 if (destFile == "")
                 {
                     int idx = sourceFile.Replace("/", "\\").LastIndexOf("\\");
                     if (idx > 0)
                     {
-                        file2 = sourceFile.Substring(idx + 1);
+                        destName = sourceFile.Substring(idx + 1);
                     }
                     else
                     {
-                        file2 = sourceFile;
+                        destName = sourceFile;
                     }
                 }
                 if (!Directory.Exists(aimPath))
@@ -43,7 +43,7 @@ namespace Common
                 FileInfo fi = new FileInfo(sourceFile);
                 if (fi.Exists)
                 {
-                    string destPath = (aimPath + "\\" + file2).Replace("\\\\", "\\");
+                    string destPath = (aimPath + "\\" + destName).Replace("\\\\", "\\");
                     if (aimPath.StartsWith("\\\\")) destPath = "\\" + destPath;
                     fi.CopyTo(destPath, true);
                 }
@@ -313,14 +313,13 @@ namespace Common
         /// <returns></returns>
         public static string getFatherPath(string path)
         {
-            string Path = path.Replace("/", "\\") + "\\";
-            Path = Path.Replace("\\\\", "\\");
-            Path = Path.Replace("\\\\", "\\");
-            DirectoryInfo Dic = new DirectoryInfo(Path);
-            DirectoryInfo parent = Dic.Parent;
+            string dirPath = path.Replace("/", "\\") + "\\";
+            dirPath = dirPath.Replace("\\\\", "\\");
+            dirPath = dirPath.Replace("\\\\", "\\");
+            DirectoryInfo dir = new DirectoryInfo(dirPath);
+            DirectoryInfo parent = dir.Parent;
             if (parent == null) return "";
-            string str = parent.FullName;
-            return str;
+            return parent.FullName;
         }
 
         /// <summary>
@@ -488,27 +487,25 @@ namespace Common
             {
                 return null;
             }
-            FileStream FileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
-            byte[] byData = new byte[FileStream.Length];
-            FileStream.Read(byData, 0, byData.Length);
-            FileStream.Close();
+            FileStream fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
+            byte[] byData = new byte[fileStream.Length];
+            fileStream.Read(byData, 0, byData.Length);
+            fileStream.Close();
             Stream sm = new MemoryStream(byData);
             sm.Read(byData, 0, byData.Length);
             sm.Seek(0, SeekOrigin.Begin);
-            MemoryStream ms = null;
             try
             {
-                ms = new MemoryStream(byData);
                 using (Bitmap bitmap = new Bitmap(sm))
                 {
                     return new Bitmap(bitmap);
                 }
             }
-            catch (ArgumentNullException ANEex)
+            catch (ArgumentNullException)
             {
                 return null;
             }
-            catch (ArgumentException AEex)
+            catch (ArgumentException)
             {
                 return null;
             }
@@ -674,18 +671,18 @@ namespace Common
             System.IO.Stream so = null;
             try
             {
-                System.Net.HttpWebRequest Myrq = (System.Net.HttpWebRequest)System.Net.HttpWebRequest.Create(URL);
-                System.Net.HttpWebResponse myrp = (System.Net.HttpWebResponse)Myrq.GetResponse();
-                long totalBytes = myrp.ContentLength;
+                System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.HttpWebRequest.Create(URL);
+                System.Net.HttpWebResponse response = (System.Net.HttpWebResponse)request.GetResponse();
+                long totalBytes = response.ContentLength;
                 if (prog != null && totalBytes >= 0)
                 {
                     prog.Maximum = (int)totalBytes;
                 }
-                st = myrp.GetResponseStream();
+                st = response.GetResponseStream();
                 so = new System.IO.FileStream(filename, System.IO.FileMode.Create);
                 long totalDownloadedByte = 0;
                 byte[] by = new byte[1024];
-                int osize = st.Read(by, 0, (int)by.Length);
+                int osize = st.Read(by, 0, by.Length);
                 while (osize > 0)
                 {
                     totalDownloadedByte = osize + totalDownloadedByte;
@@ -696,7 +693,7 @@ namespace Common
                         prog.Value = (int)totalDownloadedByte;
                     }
 
-                    osize = st.Read(by, 0, (int)by.Length);
+                    osize = st.Read(by, 0, by.Length);
                 }
             }
             catch (System.Exception ex)
@@ -728,10 +725,6 @@ namespace Common
         /// <returns>文件的编码类型</returns> 
         public static Encoding GetFileType(System.IO.FileStream fs)
         {
-            byte[] Unicode = new byte[] { 0xFF, 0xFE, 0x41 };
-            byte[] UnicodeBIG = new byte[] { 0xFE, 0xFF, 0x00 };
-            byte[] UTF8 = new byte[] { 0xEF, 0xBB, 0xBF };//带BOM 
-
             Encoding reVal = Encoding.Default;
             BinaryReader r = new BinaryReader(fs, System.Text.Encoding.Default);
             int i;
