@@ -19,13 +19,13 @@ namespace Common
             string valueStr = "NONE";
             try
             {
-                RegistryKey MainKey = GetMainKey(mainKey);
+                RegistryKey rootKey = GetMainKey(mainKey);
 
-                RegistryKey ADKey = MainKey.OpenSubKey(subKey);
-                valueStr = ADKey.GetValue(keyName, "none").ToString();
-                ADKey.Close();
+                RegistryKey childKey = rootKey.OpenSubKey(subKey);
+                valueStr = childKey.GetValue(keyName, "none").ToString();
+                childKey.Close();
 
-                MainKey.Close();
+                rootKey.Close();
             }
             catch (Exception ex)
             {
@@ -63,11 +63,11 @@ namespace Common
         {
             try
             {
-                RegistryKey MainKey = GetMainKey(mainKey);
-                RegistryKey ADKey = MainKey.CreateSubKey(subKey);
-                ADKey.SetValue(keyName, value, RegistryValueKind.String);
-                ADKey.Close();
-                MainKey.Close();
+                RegistryKey rootKey = GetMainKey(mainKey);
+                RegistryKey childKey = rootKey.CreateSubKey(subKey);
+                childKey.SetValue(keyName, value, RegistryValueKind.String);
+                childKey.Close();
+                rootKey.Close();
             }
             catch (Exception ex)
             {
