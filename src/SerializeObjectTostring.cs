@@ -19,9 +19,7 @@ namespace Common
 
                 iFormatter.Serialize(memStream, obj);
 
-                byte[] buffer = new byte[memStream.Length];
-
-                buffer = memStream.ToArray();
+                byte[] buffer = memStream.ToArray();
 
                 str = Convert.ToBase64String(buffer);
 
