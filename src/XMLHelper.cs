@@ -213,10 +213,10 @@ namespace Common
             }
             // Without a leading "/", the path is evaluated relative to the father node; with one,
             // it starts at the document root regardless of the father.
-            XmlNodeList xmlNode = fatherNode.SelectNodes(xPath, mgr);
+            XmlNodeList xmlNodeList = fatherNode.SelectNodes(xPath, mgr);
 
 
-            return xmlNode;
+            return xmlNodeList;
 
 
         }
@@ -429,7 +429,7 @@ namespace Common
                         break;
                     // A paragraph is read recursively and ends with a break marker, so two
                     // paragraphs "A" and "B" give "A/brB/br".
-                    case "p": // pragraph
+                    case "p": // paragraph
                         sb.Append(ReadNodeText(n));
                         sb.Append(@"/br");
                         break;
@@ -793,7 +793,7 @@ namespace Common
                         XmlAttribute xmlAttr = xmlDoc.CreateAttribute(xmlAttributeName);
                         xmlAttr.Value = value;
                         // The new attribute is created in no namespace with the exact name given.
-                        fNode.Attributes.Append((xmlAttr));
+                        fNode.Attributes.Append(xmlAttr);
                     }
                 }
                 xmlDoc.Save(xmlFileName);
