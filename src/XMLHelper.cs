@@ -372,17 +372,18 @@ namespace Common
         {
             if (fatherNode == null) return "NULL_N";
             if (fatherNode.NodeType != XmlNodeType.Element) return "NULL_Father";
-            
-            XmlNode son = GetSonNodeByXpath(fatherNode, xPath.Trim(), nameShort, nameSpace, nameShort2, nameSpace2, nameShort3, nameSpace3, nameShort4, nameSpace4);
-
-            // The result starts as a marker and is refined: a blank path yields the father's inner
-            // markup, and a path holding "@" after its first character yields "NULL_A" when
-            // nothing matches, so callers can tell a missing attribute from a missing element.
-            String result = "NULL_N";
+            // A blank path yields the father's inner markup, without running a query.
             if (xPath.Trim() == "")
             {
                 return GetXmlStringByNode(fatherNode);
             }
+
+            XmlNode son = GetSonNodeByXpath(fatherNode, xPath.Trim(), nameShort, nameSpace, nameShort2, nameSpace2, nameShort3, nameSpace3, nameShort4, nameSpace4);
+
+            // The result starts as a marker and is refined: a path holding "@" after its first
+            // character yields "NULL_A" when nothing matches, so callers can tell a missing
+            // attribute from a missing element.
+            String result = "NULL_N";
             // IndexOf > 0 means an "@" in the first position is not counted, so a bare "@name"
             // path falls back to "NULL_N" on a miss.
             if (xPath.IndexOf("@") > 0) result = "NULL_A";
